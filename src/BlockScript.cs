@@ -8,7 +8,8 @@ public enum ItemType
 	SlantTrain,
 	movingTrains,
 	smallmovingTrain,
-	groupcoins
+	groupcoins,
+	Coin
 }
 
 public class BlockScript : MonoBehaviour

@@ -8,6 +8,8 @@ public class GameManager : MonoBehaviour {
     public float[] lanePositions;
     public int numberOfUpperCoins;
     public bool gameoverboolean;
+    // The player and the in-game buttons, hidden while paused.
+    public GameObject[] playingObjects;
 
     public int powerDuration = 7;
     public float jumpHeight = 40f;
@@ -53,5 +55,11 @@ public class GameManager : MonoBehaviour {
         // Invoke finds the method by name, so renaming ShowGameOverPopup breaks this silently.
         GamePlayGUI.instance.Invoke("ShowGameOverPopup",0.2f);
 
+	}
+
+	void ShowAllPlayingObjects()
+	{
+		for (int i = 0; i < playingObjects.Length; i++)
+			playingObjects [i].SetActive (true);
 	}
 }

@@ -46,7 +46,7 @@ public class GameOverPopupScript : MonoBehaviour {
 	{
 		PlayerPrefs.SetInt ("TotalCoins",PlayerPrefs.GetInt("TotalCoins")+PlayerPrefs.GetInt("coins"));
 		PlayerPrefs.SetFloat("ADTimer",GamePlayGUI.instance.AdTimer);
-		Application.LoadLevel (Application.loadedLevel);
+		Application.LoadLevel (0);
     }
 
 	void doubleCoins(){

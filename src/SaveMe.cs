@@ -69,7 +69,7 @@ public class SaveMe : MonoBehaviour {
 			GameManager.instance.StartGame();
 			for(int i=0;i<PlayerScript.instance.playerFBX.Length; i++)
 				PlayerScript.instance.playerFBX[i].GetComponent<Animator>().Play("Run");
-			PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("coins")-diamondToCut);
+			PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins")-diamondToCut);
 			GamePlayGUI.instance.coinsCollected -= diamondToCut;
 			SoundFxManager.instance.gameMusic.Play ();
 			pressDiamondButton = true;
@@ -78,10 +78,19 @@ public class SaveMe : MonoBehaviour {
 			EndScene.SetActive(false);
 
 			diamondBtnPressed = true;
+			Invoke("ClearNearObstacles", 0.5f);
 		}
 		else{
 			saveMeDia.SetActive(false);
 			insufficientCash.SetActive(true);
+		}
+	}
+
+	// After a continue the obstacles near the camera have had their time to go; later ones stay.
+	void ClearNearObstacles(){
+		if(diamondBtnPressed){
+			pressDiamondButton = false;
+			diamondBtnPressed = false;
 		}
 	}
 
@@ -130,6 +139,7 @@ public class SaveMe : MonoBehaviour {
 			pressDiamondButton = true;
 			EndScene.SetActive(false);
 			diamondBtnPressed = true;
+			Invoke("ClearNearObstacles", 0.5f);
 			break;
 		// Skipped and failed ads both end in game over.
 		case ShowResult.Skipped:
