@@ -78,7 +78,7 @@ public class SaveMe : MonoBehaviour {
 			EndScene.SetActive(false);
 
 			diamondBtnPressed = true;
-			Invoke("ClearNearObstacles", 0.5f);
+			Invoke("StopClearingObstacles", 0.5f);
 		}
 		else{
 			saveMeDia.SetActive(false);
@@ -87,7 +87,7 @@ public class SaveMe : MonoBehaviour {
 	}
 
 	// After a continue the obstacles near the camera have had their time to go; later ones stay.
-	void ClearNearObstacles(){
+	void StopClearingObstacles(){
 		if(diamondBtnPressed){
 			pressDiamondButton = false;
 			diamondBtnPressed = false;
@@ -139,7 +139,7 @@ public class SaveMe : MonoBehaviour {
 			pressDiamondButton = true;
 			EndScene.SetActive(false);
 			diamondBtnPressed = true;
-			Invoke("ClearNearObstacles", 0.5f);
+			Invoke("StopClearingObstacles", 0.5f);
 			break;
 		// Skipped and failed ads both end in game over.
 		case ShowResult.Skipped:

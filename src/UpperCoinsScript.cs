@@ -4,7 +4,6 @@ using UnityEngine;
 public class UpperCoinsScript : MonoBehaviour {
 
 	public static UpperCoinsScript instance;
-	public float distanceAhead = 100f;
 
 	void Awake()
 	{
@@ -12,7 +11,8 @@ public class UpperCoinsScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Lays the jetpack's coins at jetPackHeight ahead of the player in its lane, one a frame.
+	/// Lays the jetpack's coins at jetPackHeight in the player's lane, one a frame, starting 100
+	/// units ahead so that the player has risen before it reaches them.
 	/// </summary>
 	internal IEnumerator CreateJetpackCoins()
 	{
@@ -20,7 +20,7 @@ public class UpperCoinsScript : MonoBehaviour {
 		for (int i = 0; i < GameManager.instance.numberOfUpperCoins; i++)
 		{
 			GameObject coin = ObjectPoolingManager.instance.coinPool.GetObject ();
-			coin.transform.position = new Vector3 (start.x, GameManager.instance.jetPackHeight, start.z + distanceAhead + i * GameManager.instance.gapBetweenCoins);
+			coin.transform.position = new Vector3 (start.x, GameManager.instance.jetPackHeight, start.z + 100f + i * GameManager.instance.gapBetweenCoins);
 			coin.SetActive (true);
 			yield return null;
 		}
