@@ -14,7 +14,8 @@ public class DestroyObstacle : MonoBehaviour
 
 	void OnEnable()
 	{
-		// Started on each enable because pooled obstacles are disabled and enabled again.
+		// Restarted on each enable because pooled obstacles are disabled and enabled again.
+		CancelInvoke ("CheckForCameraPosition");
 		InvokeRepeating ("CheckForCameraPosition", 1f, 1f);
 	}
 

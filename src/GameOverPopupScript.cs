@@ -10,6 +10,8 @@ public class GameOverPopupScript : MonoBehaviour {
 	Vector3 displayPosition;
 	public TextMesh distanceText ,Scoretext ,AllSumtext;
 	int myDistance , myScore;
+	// Set while a counter's coroutine waits, so Update starts one step at a time.
+	bool distanceCounting, scoreCounting;
 	public GameObject doubleCoinAddedDia;
 	public AudioSource scorecounter;
 
@@ -61,24 +63,31 @@ public class GameOverPopupScript : MonoBehaviour {
 	}
 
 	public void DistanceCounter(){
-		StartCoroutine (DistanceCounterDelay ());
+		if (!distanceCounting) {
+			distanceCounting = true;
+			StartCoroutine (DistanceCounterDelay ());
+		}
 	}
 
 	public void ScoreCounter(){
-		StartCoroutine (ScoreCounterDelay ());
+		if (!scoreCounting) {
+			scoreCounting = true;
+			StartCoroutine (ScoreCounterDelay ());
+		}
 	}
 
 	public IEnumerator DistanceCounterDelay(){
 		yield return new WaitForSeconds (.1f);
 		if (myDistance < GamePlayGUI.instance.score) {
-			// Steps of 5 can pass the real score: a score of 12 ends showing 15.
-			myDistance += 5;
+			// Steps of 5, the last one ending on the real score: 12 shows 5, 10, 12.
+			myDistance = Mathf.Min (myDistance + 5, GamePlayGUI.instance.score);
 			scorecounter.Play ();
 			distanceText.text = myDistance.ToString ();
 		}
 		else{
 			scorecounter.Stop ();
 		}
+		distanceCounting = false;
 
 	}
 
@@ -88,6 +97,7 @@ public class GameOverPopupScript : MonoBehaviour {
 			myScore ++;
 			Scoretext.text = myScore.ToString ();
 		}
+		scoreCounting = false;
 		
 	}
 

@@ -26,9 +26,16 @@ public class SaveMe : MonoBehaviour {
 	public GameObject EndScene;
 
 	public bool diamondBtnPressed;
+	float countdown;
 	public void Awake(){
 		diamondBtnPressed = false;
 		instance = this;
+		countdown = endTime;
+	}
+	// Each crash that opens the dialog starts a full countdown.
+	void OnEnable(){
+		endTime = countdown;
+		showSaveMeBoolean = true;
 	}
 	void Start () {
 		gameObject.SetActive(false);

@@ -55,6 +55,7 @@ namespace UnityEngine
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
 		public static float MoveTowards(float current, float target, float maxDelta) => Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 		public static int Max(int a, int b) => Math.Max(a, b);
+		public static int Min(int a, int b) => Math.Min(a, b);
 	}
 
 	public static class Random

@@ -19,9 +19,13 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void ContinueCountdownEndsInTheGameOverPopup()
+	public void ContinueCountdownStartsAgainOnEachCrashAndEndsInTheGameOverPopup()
 	{
 		Crash ();
+		Assert.Equal ("4", Text ("Countdown"));
+		Run ("wait 3", "ad finished", "click Watch Video", "wait 0.3");
+		GameManager.instance.GameIsOver ();
+		Run ("wait 0.3");
 		Assert.Equal ("4", Text ("Countdown"));
 		Run ("wait 3.5");
 		Assert.NotNull (Find ("Save Me"));
@@ -103,16 +107,19 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void GameOverPopupCountsUpAndAddsTheRunToTheLifetimeTotal()
+	public void GameOverPopupCountsUpStepByStepToTheRunAndAddsItToTheLifetimeTotal()
 	{
 		PlayerPrefs.SetInt ("AllSumScore", 100);
 		GameOverPopup ();
 		int distance = PlayerPrefs.GetInt ("distance"), coins = PlayerPrefs.GetInt ("coins");
 		Assert.Equal (100 + distance + coins + 2, PlayerPrefs.GetInt ("AllSumScore"));
 		Assert.Equal ((100 + distance + coins + 2).ToString (), Text ("Lifetime Total"));
-		Run ("wait 3");
+		Run ("wait 1");
+		Assert.InRange (int.Parse (Text ("Distance")), 5, 50);
+		Assert.InRange (int.Parse (Text ("Coins")), 1, 2);
+		Run ("wait 30");
 		Assert.Equal (coins.ToString (), Text ("Coins"));
-		Assert.InRange (int.Parse (Text ("Distance")), distance, distance + 4);
+		Assert.Equal (distance.ToString (), Text ("Distance"));
 	}
 
 	[Theory]
