@@ -10,9 +10,9 @@ public class BlockManager : MonoBehaviour {
 	private GameObject blockContainer;
 
 	//for test...
-	int testcounter;
-	int counter1;
-	int count;
+	int randomBlockCount;
+	int testBlockCount;
+	int testBlockIndex;
 
 	GameObject tempBlock;
 
@@ -31,22 +31,22 @@ public class BlockManager : MonoBehaviour {
 	internal void GenerateBlock(Vector3 pos)
 
 	{
-		if (counter1 >= 7) {
-			testcounter = 0;
-			counter1 = 0;
-			count=0;
+		if (testBlockCount >= 7) {
+			randomBlockCount = 0;
+			testBlockCount = 0;
+			testBlockIndex=0;
 		}
 
 
-		if (testBlocks.Length !=0 && testcounter >=10) {
+		if (testBlocks.Length !=0 && randomBlockCount >=10) {
 				// The first test block of each run is testBlocks[0]; later ones are random.
-				tempBlock = (GameObject)Instantiate (testBlocks[count], pos, Quaternion.identity);
+				tempBlock = (GameObject)Instantiate (testBlocks[testBlockIndex], pos, Quaternion.identity);
 				tempBlock.transform.parent = blockContainer.transform;
 	
-			count=Random.Range(0,testBlocks.Length);
+			testBlockIndex=Random.Range(0,testBlocks.Length);
 			
-			counter1++;
-			count = count %testBlocks.Length;
+			testBlockCount++;
+			testBlockIndex = testBlockIndex %testBlocks.Length;
 			return;
 		}
 		
@@ -59,7 +59,7 @@ public class BlockManager : MonoBehaviour {
 			return;
 		}
 		int n = Random.Range (0, blockPrefabs.Length);
-		testcounter ++;
+		randomBlockCount ++;
 		tempBlock = (GameObject)Instantiate (blockPrefabs[n], pos, Quaternion.identity);
 		tempBlock.transform.parent = blockContainer.transform;
 	}

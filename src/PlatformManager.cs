@@ -11,7 +11,7 @@ public class PlatformManager : MonoBehaviour {
 
 	public ArrayList platformArrayList;
 	public int minNoOfPlatform = 4;
-	private int Count;
+	private int platformCount;
 
 	void Awake ()
 	{
@@ -34,7 +34,7 @@ public class PlatformManager : MonoBehaviour {
 		for (int i = 0; i < minNoOfPlatform; i++) 
 		{
 			int rand = Random.Range (0, platform.Length);
-			Count++;
+			platformCount++;
 			GameObject temp = (GameObject)Instantiate (platform [rand], spawnPoint,Quaternion.identity);
 			spawnPoint = temp.transform.FindChild("Spwan Point").position;
 			platformArrayList.Add (temp);
