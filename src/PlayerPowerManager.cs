@@ -82,8 +82,8 @@ public class PlayerPowerManager : MonoBehaviour {
 		isMagnetEnabled = true;
 		CancelInvoke ("DisableMagnet");
 
-		// The stored magnet upgrade level picks the duration: 7 s by default, then 9, 11, 13, 15
-		// and 18 s for levels 1 to 5.
+		// The stored magnet upgrade level picks the duration: powerDuration (7 s) by default, then
+		// 9, 11, 13, 15 and 18 s for levels 1 to 5.
 		if (PlayerPrefs.GetInt ("doubleMagnettime") == 1) {
 			Invoke ("DisableMagnet", 9f);
 		} else if (PlayerPrefs.GetInt ("doubleMagnettime") == 2) {
@@ -95,7 +95,7 @@ public class PlayerPowerManager : MonoBehaviour {
 		} else if (PlayerPrefs.GetInt ("doubleMagnettime") == 5) {
 			Invoke ("DisableMagnet", 18f);
 		} else {
-			Invoke ("DisableMagnet", 7f);
+			Invoke ("DisableMagnet", GameManager.instance.powerDuration);
 		}
 
 	}
