@@ -62,7 +62,7 @@ public class GenerateCoinsInBlock : MonoBehaviour {
 		for (int i = 0; i < noOfCoinInOneRow; i++) 
 		{
 			// Row start is the block's z plus one train length per slot, the initial gap and 3
-			// units; with trainLength 20, initialTrainGap 5 and slot 1, that is z + 28.
+			// units; with trainLength 20, initialTrainGap 40 and slot 1, that is z + 63.
 			z = transform.position.z + positionIndex * myBlockScript.trainLength + myBlockScript.initialTrainGap + 3f;
 			z = z + i * GameManager.instance.gapBetweenCoins;
 
