@@ -26,15 +26,15 @@ public class SaveMe : MonoBehaviour {
 	public GameObject EndScene;
 
 	public bool diamondBtnPressed;
-	float countdown;
+	float countdownLength;
 	public void Awake(){
 		diamondBtnPressed = false;
 		instance = this;
-		countdown = endTime;
+		countdownLength = endTime;
 	}
 	// Each crash that opens the dialog starts a full countdown.
 	void OnEnable(){
-		endTime = countdown;
+		endTime = countdownLength;
 		showSaveMeBoolean = true;
 	}
 	void Start () {
